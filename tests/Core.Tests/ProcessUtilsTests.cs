@@ -1,7 +1,8 @@
 /*
  * Tests ProcessUtils against programs of the tests' own: a copy of the system's sleep program under
  * a unique name of at most 15 characters, so that no other process shares the name. Each started
- * copy is ended by its id at the end of the test.
+ * copy is ended by its id at the end of the test. The tests of one class never run in parallel,
+ * so reading the log from standard output is safe here.
  */
 using System.Diagnostics;
 using Core.Utils;
@@ -28,6 +29,22 @@ public class ProcessUtilsTests
         File.Delete(path);
     }
 
+    private static string Logged(Action action)
+    {
+        var original = Console.Out;
+        using var writer = new StringWriter();
+        Console.SetOut(writer);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(original);
+        }
+        return writer.ToString();
+    }
+
     [Fact]
     public void RunProcess_StartsProgramOnce()
     {
@@ -52,5 +69,43 @@ public class ProcessUtilsTests
     {
         Assert.False(ProcessUtils.RunProcess(Path.Combine(Path.GetTempPath(), "missing" + Guid.NewGuid().ToString("N")[..8])));
         Assert.ThrowsAny<ArgumentException>(() => ProcessUtils.RunProcess(""));
+    }
+
+    [Fact]
+    public void SetAutoStart_AddsAndRemovesRunEntry()
+    {
+        var app = "app" + Guid.NewGuid().ToString("N");
+        Assert.Contains($"已为 {app} 设置自启动。", Logged(() => ProcessUtils.SetAutoStart(app, "/opt/app", true)));
+        Assert.Contains($"已移除 {app} 的自启动设置。", Logged(() => ProcessUtils.SetAutoStart(app, "/opt/app", false)));
+        Assert.DoesNotContain(app, Logged(() => ProcessUtils.SetAutoStart(app, "/opt/app", false)));
+    }
+
+    [Fact]
+    public async Task WaitForService_ReturnsOnceProgramRuns()
+    {
+        var path = CopyOfSleep();
+        try
+        {
+            var start = Task.Run(async () =>
+            {
+                await Task.Delay(1500);
+                return ProcessUtils.RunProcess(path, "30");
+            });
+            var log = Logged(() => ProcessUtils.WaitForService(Path.GetFileName(path), TimeSpan.FromSeconds(10)));
+            Assert.True(await start);
+            Assert.Contains("当前状态: Stopped", log);
+        }
+        finally
+        {
+            EndAll(path);
+        }
+    }
+
+    [Fact]
+    public void WaitForService_ThrowsWhenNothingRuns()
+    {
+        var name = "none" + Guid.NewGuid().ToString("N")[..8];
+        Assert.Throws<TimeoutException>(() => ProcessUtils.WaitForService(name, TimeSpan.FromMilliseconds(500)));
+        Assert.Throws<ArgumentOutOfRangeException>(() => ProcessUtils.WaitForService(name, TimeSpan.Zero));
     }
 }
