@@ -1,7 +1,8 @@
 /*
- * Shows a caller how to use Core: checks a user's credentials, validates a few strings, makes IDs
- * and formats a byte count, printing each result.
+ * Shows a caller how to use Core: checks a user's credentials, validates a few strings, makes IDs,
+ * formats a byte count and publishes an event to a subscriber, printing each result.
  */
+using Core;
 using Core.Entities;
 using Core.Extensions;
 using Core.Utils;
@@ -19,3 +20,8 @@ Console.WriteLine($"带前缀的 ID: {IndexGenerator.GeneratePrefixedDateTime("O
 Console.WriteLine($"短 GUID: {IndexGenerator.GenerateShortGuid()}");
 
 Console.WriteLine($"1536 字节 = {DiskMonitor.FormatBytes(1536)}, 5368709120 字节 = {DiskMonitor.FormatBytes(5368709120)}");
+
+using var eventCenter = new EventCenter();
+using var subscriber = new EventSubscriber(eventCenter);
+subscriber.Subscribe("UserLoggedIn", args => Console.WriteLine($"收到事件 UserLoggedIn: {args}"));
+await eventCenter.PublishAsync("UserLoggedIn", user.Name);
