@@ -4,7 +4,7 @@
  * machine, else Stopped. Status is read at construction and again at each Refresh, as Windows
  * caches it too.
  */
-using System.Diagnostics;
+using Core.Utils;
 
 namespace System.ServiceProcess
 {
@@ -32,13 +32,8 @@ namespace System.ServiceProcess
 
         public ServiceControllerStatus Status { get; private set; }
 
-        public void Refresh()
-        {
-            var processes = Process.GetProcessesByName(_serviceName);
-            Status = processes.Length > 0 ? ServiceControllerStatus.Running : ServiceControllerStatus.Stopped;
-            foreach (var process in processes)
-                process.Dispose();
-        }
+        public void Refresh() =>
+            Status = ProcessUtils.IsRunning(_serviceName) ? ServiceControllerStatus.Running : ServiceControllerStatus.Stopped;
 
         public void Dispose()
         {
