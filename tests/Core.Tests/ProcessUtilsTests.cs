@@ -22,9 +22,11 @@ public class ProcessUtilsTests
     {
         foreach (var process in Process.GetProcessesByName(Path.GetFileName(path)))
         {
-            using var byId = Process.GetProcessById(process.Id);
-            byId.Kill();
-            byId.WaitForExit();
+            using (process)
+            {
+                process.Kill();
+                process.WaitForExit();
+            }
         }
         File.Delete(path);
     }
