@@ -87,6 +87,8 @@ public class User : BindableBase
         {
             _role = value;
             RaisePropertyChanged(nameof(Role));
+            RaisePropertyChanged(nameof(RoleStr));
+            RaisePropertyChanged(nameof(IsAdmin));
         }
     }
 

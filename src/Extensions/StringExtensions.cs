@@ -306,7 +306,7 @@ public static class StringExtensions
     /// pass, "0.5" and "12.345" fail.
     /// </summary>
     private static readonly Regex NonZeroStartingNumberWithAtMost2DecimalPlacesRegex =
-        new(@"^([1-9][0-9]*)+(\.[0-9]{1,2})?$", RegexOptions.Compiled);
+        new(@"^[1-9][0-9]*(\.[0-9]{1,2})?$", RegexOptions.Compiled);
 
     /// <summary>
     ///     验证正整数和自然数（非0开头，小数点后两位）
@@ -626,7 +626,7 @@ public static class StringExtensions
     }
 
     private static readonly Regex SpecialCharactersAllowedRegex =
-        new(@"[^%&',;=?$\x22]+", RegexOptions.Compiled);
+        new(@"^[^%&',;=?$\x22]+$", RegexOptions.Compiled);
 
     /// <summary>
     ///     检查只能输入除特殊字符以外的所有字符
@@ -652,7 +652,7 @@ public static class StringExtensions
     }
 
     private static readonly Regex DomainRegex =
-        new(@"[a-zA-Z0-9][-a-zA-Z0-9]{0,62}(\.[a-zA-Z0-9][-a-zA-Z0-9]{0,62})+\.?", RegexOptions.Compiled);
+        new(@"^[a-zA-Z0-9][-a-zA-Z0-9]{0,62}(\.[a-zA-Z0-9][-a-zA-Z0-9]{0,62})+\.?$", RegexOptions.Compiled);
 
     /// <summary>
     ///     校验域名
@@ -678,7 +678,7 @@ public static class StringExtensions
     /// e.g. "13812345678".
     /// </summary>
     private static readonly Regex MobileNumberRegex =
-        new(@"^(13[0-9]|14[5|7]|15[0|1|2|3|4|5|6|7|8|9]|16[0-9]|17[0-9]|18[0-9]|19[0-9])\d{8}$",
+        new(@"^(13[0-9]|14[57]|15[0-9]|16[0-9]|17[0-9]|18[0-9]|19[0-9])\d{8}$",
             RegexOptions.Compiled);
 
     /// <summary>

@@ -67,7 +67,8 @@ namespace Core.Utils
             if (_cts.IsCancellationRequested)
                 throw new InvalidOperationException("Disk monitor is already stopped or cancelled.");
 
-            Task.Run(async () => await MonitorLoopAsync(_cts.Token), _cts.Token);
+            var token = _cts.Token;
+            Task.Run(async () => await MonitorLoopAsync(token), token);
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace Core.Utils
                         FileName = processPath,
                         Arguments = arguments,
                         UseShellExecute = false, // 直接启动进程，不需要 Shell
-                        RedirectStandardOutput = true, // 重定向标准输出
+                        RedirectStandardOutput = false, // 不重定向标准输出，进程返回后仍可输出
                         CreateNoWindow = true // 不需要创建额外窗口
                     }
                 };

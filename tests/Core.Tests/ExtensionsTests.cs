@@ -73,6 +73,8 @@ public class ExtensionsTests
         Assert.False("123".IsMToNDigitNumber(4, 2));
         Check(StringExtensions.IsZeroOrNonZeroStartingNumber, "70", "007");
         Check(StringExtensions.IsNonZeroStartingNumberWithAtMost2DecimalPlaces, "12.5", "0.5");
+        var longRun = Task.Run(() => (new string('1', 40) + "x").IsNonZeroStartingNumberWithAtMost2DecimalPlaces());
+        Assert.True(longRun.Wait(TimeSpan.FromSeconds(5)) && !longRun.Result);
         Check(StringExtensions.IsSignedNumberWithAtMost2DecimalPlaces, "-3.14", "+3");
         Check(StringExtensions.IsSignedNumberWithDecimal, "+3.5", "3.");
         Check(StringExtensions.IsPositiveNumberWithExactly2DecimalPlaces, "5.00", "5.0");
@@ -101,7 +103,7 @@ public class ExtensionsTests
         Check(StringExtensions.IsAlphanumericWithUnderscore, "a_1", "a-1");
         Check(StringExtensions.IsChineseEnglishNumeric, "中文_abc1", "中文 abc");
         Check(StringExtensions.IsChineseEnglishNumericWithoutUnderscore, "中文abc", "中文_abc");
-        Check(StringExtensions.IsSpecialCharactersAllowed, "abc", "%&");
+        Check(StringExtensions.IsSpecialCharactersAllowed, "abc", "a%&");
     }
 
     [Fact]
@@ -109,6 +111,7 @@ public class ExtensionsTests
     {
         Check(StringExtensions.IsEmail, "a.b@example.com", "a@b");
         Check(StringExtensions.IsDomain, "example.com", "localhost");
+        Assert.False("see example.com!".IsDomain());
         Check(StringExtensions.IsUrl, "https://example.com/a?b=1", "ftp://example.com");
         Check(StringExtensions.IsMobileNumber, "13812345678", "12812345678");
     }

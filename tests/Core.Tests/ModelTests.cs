@@ -52,7 +52,7 @@ public class ModelTests
         user.Description = "说明";
         user.Name = "admin";
 
-        Assert.Equal(new[] { "Name", "Password", "Role", "Nickname", "RememberMe", "AutoLogin", "CreateTime", "UpdateTime", "Description", "Name" }, names);
+        Assert.Equal(new[] { "Name", "Password", "Role", "RoleStr", "IsAdmin", "Nickname", "RememberMe", "AutoLogin", "CreateTime", "UpdateTime", "Description", "Name" }, names);
         Assert.True(user.IsUserValid());
         Assert.True(user.IsAdmin);
         Assert.Equal("管理员", user.RoleStr);

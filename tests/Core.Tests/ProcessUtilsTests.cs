@@ -1,6 +1,6 @@
 /*
- * Tests ProcessUtils against programs of the tests' own: a copy of the system's sleep program under
- * a unique name of at most 15 characters, so that no other process shares the name. Each started
+ * Tests ProcessUtils against programs of the tests' own: a copy of the system's sleep or sh under a
+ * unique name of at most 15 characters, so that no other process shares the name. Each started
  * copy is ended by its id at the end of the test. The tests of one class never run in parallel,
  * so reading the log from standard output is safe here.
  */
@@ -11,10 +11,10 @@ namespace Core.Tests;
 
 public class ProcessUtilsTests
 {
-    private static string CopyOfSleep()
+    private static string CopyOf(string program)
     {
         var path = Path.Combine(Path.GetTempPath(), "cs" + Guid.NewGuid().ToString("N")[..10]);
-        File.Copy("/bin/sleep", path);
+        File.Copy(program, path);
         return path;
     }
 
@@ -50,7 +50,7 @@ public class ProcessUtilsTests
     [Fact]
     public void RunProcess_StartsProgramOnce()
     {
-        var path = CopyOfSleep();
+        var path = CopyOf("/bin/sleep");
         var name = Path.GetFileName(path);
         try
         {
@@ -63,6 +63,23 @@ public class ProcessUtilsTests
         finally
         {
             EndAll(path);
+        }
+    }
+
+    [Fact]
+    public void RunProcess_ProgramCanWriteAfterReturn()
+    {
+        var path = CopyOf("/bin/sh");
+        var marker = path + ".done";
+        try
+        {
+            Assert.True(ProcessUtils.RunProcess(path, $"-c \"sleep 1; echo out && touch {marker}\""));
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(marker), TimeSpan.FromSeconds(10)));
+        }
+        finally
+        {
+            EndAll(path);
+            File.Delete(marker);
         }
     }
 
@@ -85,7 +102,7 @@ public class ProcessUtilsTests
     [Fact]
     public async Task WaitForService_ReturnsOnceProgramRuns()
     {
-        var path = CopyOfSleep();
+        var path = CopyOf("/bin/sleep");
         try
         {
             var start = Task.Run(async () =>
