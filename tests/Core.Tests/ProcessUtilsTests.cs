@@ -1,7 +1,7 @@
 /*
  * Tests ProcessUtils against programs of the tests' own: a copy of the system's sleep or sh under a
  * unique name of at most 15 characters, so that no other process shares the name. Each started
- * copy is ended by its id at the end of the test. The tests of one class never run in parallel,
+ * copy is ended at the end of the test. The tests of one class never run in parallel,
  * so reading the log from standard output is safe here.
  */
 using System.Diagnostics;
