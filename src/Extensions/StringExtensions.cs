@@ -53,9 +53,9 @@ public static class StringExtensions
     public static string Reverse(this string str)
     {
         // Reverses the UTF-16 code units one by one on a copied array, e.g. "abc" becomes "cba".
-        var charmy = str.ToCharArray();
-        Array.Reverse(charmy);
-        return new string(charmy);
+        var chars = str.ToCharArray();
+        Array.Reverse(chars);
+        return new string(chars);
     }
 
     /// <summary>
