@@ -125,7 +125,7 @@ namespace Core.Utils
             {
                 while (!cancellationToken.IsCancellationRequested)
                 {
-                    if (MonitorDiskSpaceAsync())
+                    if (MonitorDiskSpace())
                     {
                         // Free space is read a second time here, so the reported percent can
                         // differ slightly from the value that triggered the warning. A handler
@@ -149,7 +149,7 @@ namespace Core.Utils
         /// 监控磁盘空间是否低于指定阈值
         /// </summary>
         /// <returns>如果磁盘空间低于阈值则返回 true，否则返回 false</returns>
-        private bool MonitorDiskSpaceAsync()
+        private bool MonitorDiskSpace()
         {
             try
             {
