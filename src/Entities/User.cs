@@ -48,10 +48,9 @@ public class User : BindableBase
     }
 
     /// <summary>
-    /// Leaves Nickname null, unlike the parameterless constructor; the default role 1 equals
-    /// UserRole.User.
+    /// Leaves Nickname null, unlike the parameterless constructor.
     /// </summary>
-    public User(string name, string password, int role = 1)
+    public User(string name, string password, int role = (int)UserRole.User)
     {
         Name = name;
         Password = password;
@@ -156,7 +155,7 @@ public class User : BindableBase
     /// Only 0 maps to the admin label; any other number, including ones outside UserRole, shows as
     /// an ordinary user.
     /// </summary>
-    public string RoleStr => Role == 0 ? "管理员" : "普通用户";
+    public string RoleStr => Role == (int)UserRole.Admin ? "管理员" : "普通用户";
 
     public bool IsAdmin => Role == (int)UserRole.Admin;
 
