@@ -65,8 +65,7 @@ namespace Core.Utils
                 // PadLeft keeps a fixed width, so 7 becomes 0007 and every ID has the same length.
                 string sequencePart = _sequence.ToString().PadLeft(sequenceLength, '0');
 
-                DateTime now = DateTime.Now;
-                return now.ToString("yyyyMMddHHmmss") + sequencePart;
+                return DateTime.Now.ToString("yyyyMMddHHmmss") + sequencePart;
             }
         }
 
