@@ -43,7 +43,7 @@ public class ModelTests
 
         user.Name = "admin";
         user.Password = "secret";
-        user.Role = 0;
+        user.Role = (int)UserRole.Admin;
         user.Nickname = "管理员";
         user.RememberMe = true;
         user.AutoLogin = true;
@@ -57,7 +57,7 @@ public class ModelTests
         Assert.True(user.IsAdmin);
         Assert.Equal("管理员", user.RoleStr);
 
-        var plain = new User("guest", "pw", 1);
+        var plain = new User("guest", "pw", (int)UserRole.User);
         Assert.False(plain.IsAdmin);
         Assert.Equal("普通用户", plain.RoleStr);
         Assert.False(new User("  ", "pw").IsUserValid());
